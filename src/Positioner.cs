@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public enum HPosition { HLeft, HCenter, HRight }
+public enum VPosition { VTop, VCenter, VBottom }
+public enum ReferenceImageSize { IPhone, IPhoneRetina, IPad, IPadRetina }
+
 /// <summary>
 /// Sources: 
 /// http://wiki.unity3d.com/index.php/OnGUI_Scale_Function
