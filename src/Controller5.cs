@@ -29,6 +29,8 @@ public class Controller5 : TrackableController
 		UIEventListener.Get (InfoText).onClick+=InfoClicked;
 		UIEventListener.Get (WebshopButton).onClick += WebshopClicked;
 		UIEventListener.Get (CloseButton).onClick += CloseClicked;
+		// Subscribed once here, so VideoFinished runs once per finished video.
+		this.GetComponent<MobileMovieTexture> ().onFinished += VideoFinished;
 		OnStateChanged (false);
 	}
 	protected override void Update(){
@@ -101,15 +103,13 @@ public class Controller5 : TrackableController
 			// this marker brings the animation root back.
 			if (!videoPlaying) {
 				ElmenyController.lastMarkerIndex = 5;
+				VideoPlane.SetActiveRecursively (true);
 				VideoPlane.renderer.material = VideoMaterial;
 				this.GetComponent<MobileMovieTexture> ().Play ();
 				videoFinished = false;
 				audio.Play ();
 				// Marker search is paused until VideoFinished turns it back on.
 				ElmenyController.MarkerSearch = false;
-				// The handler is added on every start, so after several tracking gains
-				// VideoFinished runs once per subscription.
-				this.GetComponent<MobileMovieTexture> ().onFinished += VideoFinished;
 				ALLARIABehaviour.SendMessageOut ("TrackEvent", "Anim05");
 			} else if (ElmenyController.lastMarkerIndex == 5 && videoFinished) {
 				RootObject.SetActiveRecursively (true);
