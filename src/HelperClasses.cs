@@ -59,9 +59,9 @@ public class ImageNumber : MonoBehaviour {
         imageTexture2 = (Texture2D)Resources.Load ("n" + (number % 10));
 
         position1 = new Positioner (m_hPos, m_vPos, imageTexture1.width, imageTexture1.height, m_hOffset, m_vOffset);
-        // The second digit is offset by the first digit's width less 5 reference pixels scaled to
-        // the screen.
-        position2 = new Positioner (m_hPos, m_vPos, imageTexture2.width, imageTexture2.height, m_hOffset + position1.Width - (int)(5 * Screen.width / position1.referenceWidth), m_vOffset);
+        // The second digit is offset by the first digit's width less 5, in reference pixels that
+        // Positioner scales to the screen.
+        position2 = new Positioner (m_hPos, m_vPos, imageTexture2.width, imageTexture2.height, m_hOffset + imageTexture1.width - 5, m_vOffset);
         
         GUI.DrawTexture (new Rect (position1.X, position1.Y, position1.Width, position1.Height), imageTexture1);
         GUI.DrawTexture (new Rect (position2.X, position2.Y, position2.Width, position2.Height), imageTexture2);

@@ -45,6 +45,11 @@ public class RuleTests
 		new ImageNumber(HPosition.HLeft, VPosition.VTop).Number(42);
 		Assert.Equal(new[] { "n4", "n2" }, Engine.Drawn.ConvertAll(d => d.texture.name));
 		Assert.Equal(Engine.Drawn[0].rect.width - 5, Engine.Drawn[1].rect.x);
+		Screen.width = 1536;
+		Screen.height = 2048;
+		Engine.Drawn.Clear();
+		new ImageNumber(HPosition.HLeft, VPosition.VTop).Number(42);
+		Assert.Equal(Engine.Drawn[0].rect.width - 10, Engine.Drawn[1].rect.x);
 	}
 
 	[Fact]
