@@ -19,8 +19,7 @@ public abstract class ALLARIABehaviour : MonoBehaviour {
 		public string Name{
 			get {
 				// The name is read from the TrackableBehaviour on every access.
-				TrackableBehaviour tb = ImageTarget.GetComponent<TrackableBehaviour>();
-				return tb.TrackableName;
+				return ImageTarget.GetComponent<TrackableBehaviour>().TrackableName;
 			}
 		}
 	}
@@ -41,8 +40,8 @@ public abstract class ALLARIABehaviour : MonoBehaviour {
 		{
 			Debug.Log ("Custom trackable state changed");
 			// Only DETECTED and TRACKED count as found; every other status reports a loss.
-			if(newStatus == global::TrackableBehaviour.Status.DETECTED ||
-			   newStatus == global::TrackableBehaviour.Status.TRACKED){
+			if(newStatus == TrackableBehaviour.Status.DETECTED ||
+			   newStatus == TrackableBehaviour.Status.TRACKED){
 				Parent.OnTrackableFound(TrackableElement);
 			}else{
 				Parent.OnTrackableLost(TrackableElement);
@@ -70,9 +69,7 @@ public abstract class ALLARIABehaviour : MonoBehaviour {
 		// Handlers are stored at the same index as their trackable; each ImageTarget must carry a
 		// TrackableBehaviour.
 		foreach(Trackable t in trackables){
-			GameObject go = t.ImageTarget;
-
-			TrackableBehaviour tb = go.GetComponent<TrackableBehaviour> ();
+			TrackableBehaviour tb = t.ImageTarget.GetComponent<TrackableBehaviour> ();
 			trackableBehaviours[i] = tb;
 
 			CustomTrackableEventHandler teh = new CustomTrackableEventHandler ();
