@@ -27,8 +27,8 @@ public class Controller6 : TrackableController
 		UIEventListener.Get (WebshopButton).onClick += WebshopClicked;
 		UIEventListener.Get (CloseButton).onClick += CloseClicked;
 		
-		// Subscribed once here, so ViviFinshed runs once per finished playback.
-		RootObject.GetComponent<MobileMovieTexture> ().onFinished += ViviFinshed;
+		// Subscribed once here, so ViviFinished runs once per finished playback.
+		RootObject.GetComponent<MobileMovieTexture> ().onFinished += ViviFinished;
 		
 		OnStateChanged (false);
 	}
@@ -90,7 +90,7 @@ public class Controller6 : TrackableController
 			RootObject.GetComponent<MobileMovieTexture> ().Stop ();
 		}
 	}
-	void ViviFinshed(MobileMovieTexture m){
+	void ViviFinished(MobileMovieTexture m){
 		PopupPanel.SetActiveRecursively (true);
 	}
 	void InfoClicked(GameObject o){
