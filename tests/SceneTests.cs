@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The scene jobs, through the example's scenes, its typed host events and the frame step.
-public class JobTests
+// What the scenes do, through the example's scenes, its typed host events and the frame step.
+public class SceneTests
 {
 	const string Activity = "com.quarito.BrirenixXmas.UnityActivity.";
 	const string Shop5 = "https://shop.example/webapp/wcs/stores/ProductDisplay?catalogId=2001&storeId=2001&langId=-11&productId=547074";
